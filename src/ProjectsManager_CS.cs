@@ -25,7 +25,7 @@ public enum UnlockEventType
 
 public enum PriceType
 {
-    Ops,
+    Operations,
     Creativity,
     Trust,
     Yomi,

@@ -172,10 +172,10 @@ public class Tab1_CS : TabController_CS
     /// </summary>
     public void EnableAverange()
     {
-        // These two show _avgClips and _avgRevenue; the per-second fields hidden at init are not
-        // made visible here.
-        _avgClips.gameObject.SetActive(true);
-        _avgRevenue.gameObject.SetActive(true);
+        // Shows the per-second revenue and sales fields that IntTab hid; their values are kept
+        // current by IntTab and UpdateOnSoldPaperClip.
+        _revenuePerSecond.gameObject.SetActive(true);
+        _soldPerSecond.gameObject.SetActive(true);
     }
     /// <summary>
     /// Update fields from triggering mega auto clip unlocking

@@ -23,4 +23,8 @@ public class Tab4_CS : TabController_CS
     {
         resetPanel.SetActive(false);
     }
+    public void loadResetScene()
+    {
+        UnityEngine.SceneManagement.SceneManager.LoadScene(1);
+    }
 }

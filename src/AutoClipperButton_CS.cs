@@ -1,0 +1,26 @@
+using UnityEngine;
+
+/// <summary>
+/// Buy control of an autoclipper or a mega autoclipper: keeps the alert blinking while its clipper can be bought.
+/// </summary>
+public class AutoClipperButton_CS : MonoBehaviour, IButtonAlert_CS
+{
+    [SerializeField] private AutoClipperAlert_CS _alert;
+    [SerializeField] private bool _mega;
+
+    public bool IsVisible { get { return gameObject.activeInHierarchy; } }
+
+    void Update()
+    {
+        GameController_CS gameController = GameController_CS.Instance;
+        float price = _mega ? gameController.MegaAutoCLipperPrice : gameController.AutoCLipperPrice;
+        if (IsVisible && gameController.Funds >= price)
+        {
+            _alert.Blink(this);
+        }
+        else
+        {
+            _alert.StopBlinking(this);
+        }
+    }
+}
