@@ -78,18 +78,19 @@ public class GameController_CS : MonoBehaviour
             return G_CS.MARKETING_BASE_PRICE * Mathf.Pow(2, MarketingLevel);
         }
     }
-    public float AutoCLipperPrice
+    // Prices and funds are kept in whole cents, so funds that show a price can pay it
+    public double AutoCLipperPrice
     {
         get
         {
-            return G_CS.AUTOCLIPPER_START_PRICE * Mathf.Pow(G_CS.AUTOCLIPPER_PRICE_INCREMENT, BoughtAutoClipper);
+            return Math.Round(G_CS.AUTOCLIPPER_START_PRICE * Math.Pow(G_CS.AUTOCLIPPER_PRICE_INCREMENT, BoughtAutoClipper), 2);
         }
     }
-    public float MegaAutoCLipperPrice
+    public double MegaAutoCLipperPrice
     {
         get
         {
-            return G_CS.MEGA_AUTOCLIPPER_START_PRICE * Mathf.Pow(G_CS.MEGA_AUTOCLIPPER_PRICE_INCREMENT, BoughtMegaAutoClipper);
+            return Math.Round(G_CS.MEGA_AUTOCLIPPER_START_PRICE * Math.Pow(G_CS.MEGA_AUTOCLIPPER_PRICE_INCREMENT, BoughtMegaAutoClipper), 2);
         }
     }
 
@@ -161,7 +162,7 @@ public class GameController_CS : MonoBehaviour
 
     public void SetFunds(double funds)
     {
-        Funds = funds;
+        Funds = Math.Round(funds, 2);
         // Tab1 has no funds-only refresh; this one refreshes funds too
         _tab1.UpdateOnSoldPaperClip();
     }

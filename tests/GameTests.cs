@@ -131,12 +131,15 @@ public class GameTests
     public void AutoClippersMakeClipsAndCostTenPercentMoreEach()
     {
         NewGame();
-        Run("Settings", "Add Money", "Business", "AutoClippers", "AutoClippers");
+        Game.SetFunds(16.55);
+        Run("AutoClippers", "AutoClippers");
         Assert.Contains("Autoclipper cost: $6.05", Screen());
-        Assert.Equal(10000 - 5 - 5.5, Game.Funds, 3);
+        // The funds left are exactly the price shown, and pay it.
+        Run("AutoClippers");
+        Assert.Equal(0, Game.Funds);
         Run("wait 1");
-        Assert.Equal(2, Game.PaperClips);
-        Assert.Contains("Clips per second: 2", Screen());
+        Assert.Equal(3, Game.PaperClips);
+        Assert.Contains("Clips per second: 3", Screen());
     }
 
     [Fact]
@@ -226,8 +229,9 @@ public class GameTests
         Assert.Contains("Make 2000 paperclips to unlock computing.", Screen());
         Assert.NotNull(Host.Run("Processor"));
         AddClips(1);
-        Run("Business");
-        for (int i = 0; i < 10; i++) Run("Make Paperclip");
+        Run("Business", "Buy Wire", "Projects");
+        Assert.Contains("Make 2000 paperclips to unlock projects.", Screen());
+        Assert.NotNull(Host.Run("Stretched Wire"));
         Run("Computing", "wait 1");
         Assert.DoesNotContain("[Processor]", Screen());
         AddClips(1);
@@ -235,7 +239,7 @@ public class GameTests
         Assert.Contains("[Processor]", Screen());
         Assert.Contains("[Computing] (Tab_Selected)", Screen());
         Assert.DoesNotContain("Make 2000 paperclips to unlock computing.", Screen());
-        Run("Projects");
+        Run("Projects", "Stretched Wire");
         Assert.DoesNotContain("Make 2000 paperclips to unlock projects.", Screen());
     }
 
