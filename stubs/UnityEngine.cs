@@ -28,13 +28,10 @@ namespace UnityEngine
             return aNull || bNull ? aNull && bNull : ReferenceEquals(a, b);
         }
         public static bool operator !=(Object a, Object b) { return !(a == b); }
-        public static implicit operator bool(Object o) { return o != null; }
 
         public static void Destroy(Object obj)
         {
             if (obj is GameObject go) go.DestroyTree();
-            else if (obj is Component c && !c.destroyed) { c.gameObject.components.Remove(c); c.Kill(); }
-            else if (obj is object) obj.destroyed = true;
         }
     }
 
@@ -278,9 +275,6 @@ namespace UnityEngine
         public static float Sin(float f) { return (float)Math.Sin(f); }
         public static float Pow(float f, float p) { return (float)Math.Pow(f, p); }
         public static float Max(float a, float b) { return Math.Max(a, b); }
-        public static float Min(float a, float b) { return Math.Min(a, b); }
-        public static int Max(int a, int b) { return Math.Max(a, b); }
-        public static int Min(int a, int b) { return Math.Min(a, b); }
         public static int Clamp(int value, int min, int max) { return Math.Clamp(value, min, max); }
         public static float Round(float f) { return (float)Math.Round(f); }
         public static int FloorToInt(float f) { return (int)Math.Floor(f); }
@@ -302,7 +296,7 @@ namespace UnityEngine
         public Vector2(float x, float y) { this.x = x; this.y = y; }
     }
 
-    public enum LogType { Error, Assert, Warning, Log, Exception }
+    public enum LogType { Log }
 
     public static class Application
     {

@@ -244,6 +244,21 @@ public class GameTests
     }
 
     [Fact]
+    public void TabButtonsSwitchTabsAndANewProjectAlertsTheProjectsTab()
+    {
+        NewGame();
+        Run("Computing");
+        Assert.Contains("[Computing] (Tab_Selected)", Screen());
+        Assert.DoesNotContain("[Make Paperclip]", Screen());
+        Run("Settings", "Add Money", "Business", "Buy Wire");
+        Assert.Contains("[Projects] (Tab)", Screen());
+        Run("Buy Wire");
+        Assert.Contains("[Projects] (Button_News)", Screen());
+        Run("Projects");
+        Assert.Contains("[Projects] (Tab_Selected)", Screen());
+    }
+
+    [Fact]
     public void QuantumChipsTurnOnAndAddTheirSumToOperations()
     {
         NewGame();
