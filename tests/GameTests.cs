@@ -37,14 +37,19 @@ public class GameTests
         return Host.Screen().Split('\n').Select(line => line.Trim()).ToArray();
     }
 
-    static List<string> Logs(params string[] commands)
+    static List<string> Logs(Action play)
     {
         var logs = new List<string>();
         Action<string, string, LogType> log = (message, stack, type) => logs.Add(message);
         Application.logMessageReceived += log;
-        Run(commands);
+        play();
         Application.logMessageReceived -= log;
         return logs;
+    }
+
+    static List<string> Logs(params string[] commands)
+    {
+        return Logs(() => Run(commands));
     }
 
     [Fact]
@@ -357,11 +362,7 @@ public class GameTests
         var shown = new List<bool>();
         for (int launch = 1; launch <= 4; launch++)
         {
-            var logs = new List<string>();
-            Action<string, string, LogType> log = (message, stack, type) => logs.Add(message);
-            Application.logMessageReceived += log;
-            Host.Start();
-            Application.logMessageReceived -= log;
+            List<string> logs = Logs(Host.Start);
             Assert.Contains(logs, l => l.Contains("MobileAds.initialize"));
             shown.Add(logs.Any(l => l.StartsWith("Interstitial shown")));
         }
