@@ -56,8 +56,7 @@ public class QuantumSquare_CS : MonoBehaviour
     /// </summary>
     void Update()
     {
-        // _phase is stored by Set but not used in this formula.
-        _value = Mathf.Sin(_frequency * _omega);
+        _value = Mathf.Sin(_frequency * _omega + _phase);
 
         // Number must be a value between 0 and 255 so we cannot have negative value
         Color value;

@@ -20,10 +20,11 @@ public class Tab3_CS : TabController_CS
         }
     }
     /// <summary>
-    /// Only the notice changes here; _contentEnabled is not set and stays false.
+    /// Enable this tab content: hides or shows the notice
     /// </summary>
     public void EnableContent(bool state)
     {
+        _contentEnabled = state;
         if (state)
         {
             _morePaperClips.SetActive(false);

@@ -274,6 +274,9 @@ public class GameTests
         Run("Projects", "Quantum Tinkering", "Photon Chip One", "Computing");
         Assert.Equal(1, Game.QuantumChips);
         Assert.Contains("[Compute]", Screen());
+        // At time 0 the first chip's value is its phase's sine: sin(2π / 2.25) x 360.
+        Run("Compute");
+        Assert.Equal("123", Screen()[Array.IndexOf(Screen(), "[Compute]") - 1]);
         Run("wait 0.5");
         int before = Game.Operations;
         Run("Compute");
