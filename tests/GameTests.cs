@@ -274,13 +274,14 @@ public class GameTests
         Run("Projects", "Quantum Tinkering", "Photon Chip One", "Computing");
         Assert.Equal(1, Game.QuantumChips);
         Assert.Contains("[Compute]", Screen());
+        Func<string> shownSum = () => Screen()[Array.IndexOf(Screen(), "[Compute]") - 1];
         // At time 0 the first chip's value is its phase's sine: sin(2π / 2.25) x 360.
         Run("Compute");
-        Assert.Equal("123", Screen()[Array.IndexOf(Screen(), "[Compute]") - 1]);
+        Assert.Equal("123", shownSum());
         Run("wait 0.5");
         int before = Game.Operations;
         Run("Compute");
-        int shown = int.Parse(Screen()[Array.IndexOf(Screen(), "[Compute]") - 1]);
+        int shown = int.Parse(shownSum());
         Assert.NotEqual(0, shown);
         Assert.Equal(Math.Clamp(before + shown, 0, 1000), Game.Operations);
     }
