@@ -142,7 +142,7 @@ public class GameController_CS : MonoBehaviour
 
     void Start()
     {
-        // The tabs' IntTab has run already and shows funds and unsold clips as zero
+        // The tabs' InitTab has run already and shows funds and unsold clips as zero
         _tab1.UpdateOnSoldPaperClip();
         _tab2.EnableContent(PaperClips >= CONTENT_UNLOCK_CLIPS);
         _tab3.EnableContent(PaperClips >= CONTENT_UNLOCK_CLIPS);

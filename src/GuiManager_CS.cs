@@ -19,7 +19,7 @@ public class GuiManager_CS : MonoBehaviour
     {
         foreach (TabController_CS tab in _tabs)
         {
-            tab.IntTab();
+            tab.InitTab();
         }
         _tabSelector.Init(0);
         ShowTab(0);

@@ -39,9 +39,9 @@ public class Tab1_CS : TabController_CS
     /// <summary>
     /// Init this tab
     /// </summary>
-    public override void IntTab()
+    public override void InitTab()
     {
-        base.IntTab();
+        base.InitTab();
 
         // Hide fields that must be unlocked later
         _revenuePerSecond.gameObject.SetActive(false);
@@ -172,8 +172,8 @@ public class Tab1_CS : TabController_CS
     /// </summary>
     public void EnableAverange()
     {
-        // Shows the per-second revenue and sales fields that IntTab hid; their values are kept
-        // current by IntTab and UpdateOnSoldPaperClip.
+        // Shows the per-second revenue and sales fields that InitTab hid; their values are kept
+        // current by InitTab and UpdateOnSoldPaperClip.
         _revenuePerSecond.gameObject.SetActive(true);
         _soldPerSecond.gameObject.SetActive(true);
     }

@@ -45,9 +45,9 @@ public class Tab2_CS : TabController_CS
     /// <summary>
     /// Init this tab
     /// </summary>
-    public override void IntTab()
+    public override void InitTab()
     {
-        base.IntTab();
+        base.InitTab();
         // Creativity stays hidden until EnableCreativity runs, either from the saved flag below or
         // at unlock.
         _creativity.gameObject.SetActive(false);

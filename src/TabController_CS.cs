@@ -1,7 +1,7 @@
 using UnityEngine;
 /// <summary>
 /// Every tab shows and hides through one CanvasGroup, so the component must sit on the same object;
-/// IntTab fetches it and must run before ShowTab or HideTab.
+/// InitTab fetches it and must run before ShowTab or HideTab.
 /// </summary>
 [RequireComponent(typeof(CanvasGroup))]
 public class TabController_CS : MonoBehaviour
@@ -19,7 +19,7 @@ public class TabController_CS : MonoBehaviour
     /// Subclasses override this and call the base first, so the CanvasGroup exists before any field
     /// is touched; each tab starts hidden.
     /// </summary>
-    public virtual void IntTab()
+    public virtual void InitTab()
     {
         _canvasGroup = GetComponent<CanvasGroup>();
         HideTab();
