@@ -13,7 +13,7 @@ public class AutoClipperButton_CS : MonoBehaviour, IButtonAlert_CS
     void Update()
     {
         GameController_CS gameController = GameController_CS.Instance;
-        double price = _mega ? gameController.MegaAutoCLipperPrice : gameController.AutoCLipperPrice;
+        double price = _mega ? gameController.MegaAutoClipperPrice : gameController.AutoClipperPrice;
         if (IsVisible && gameController.Funds >= price)
         {
             _alert.Blink(this);

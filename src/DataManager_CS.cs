@@ -2,7 +2,7 @@ using UnityEngine;
 
 public class DataManager_CS : MonoBehaviour
 {
-    private GameController_CS GameContrller {get {return GameController_CS.Instance; } }
+    private GameController_CS GameController {get {return GameController_CS.Instance; } }
 
     void Awake()
     {
@@ -15,44 +15,44 @@ public class DataManager_CS : MonoBehaviour
     {
         // Large counters are stored as strings, likely to avoid the int and float limits of
         // PlayerPrefs; whoever loads them must parse them back.
-        PlayerPrefs.SetString("PaperClips", GameContrller.PaperClips.ToString());
-        PlayerPrefs.SetString("UnsoldPaperClips", GameContrller.UnsoldPaperClips.ToString());
-        PlayerPrefs.SetString("Funds", GameContrller.Funds.ToString());
-        PlayerPrefs.SetInt("AVGEnabled", GameContrller.AverangeEnabled);
-        PlayerPrefs.SetFloat("PaperClipPrice", GameContrller.PaperClipPrice);
-        PlayerPrefs.SetFloat("PublicDemand", GameContrller.PublicDemand);
+        PlayerPrefs.SetString("PaperClips", GameController.PaperClips.ToString());
+        PlayerPrefs.SetString("UnsoldPaperClips", GameController.UnsoldPaperClips.ToString());
+        PlayerPrefs.SetString("Funds", GameController.Funds.ToString());
+        PlayerPrefs.SetInt("AVGEnabled", GameController.AverageEnabled);
+        PlayerPrefs.SetFloat("PaperClipPrice", GameController.PaperClipPrice);
+        PlayerPrefs.SetFloat("PublicDemand", GameController.PublicDemand);
 
-        PlayerPrefs.SetString("Wire", GameContrller.Wire.ToString());
-        PlayerPrefs.SetString("WirePrice", GameContrller.WirePrice.ToString());
-        PlayerPrefs.SetFloat("WireBonus", GameContrller.WireBonus);
-        PlayerPrefs.SetInt("AutoWire", GameContrller.AutoWire);
+        PlayerPrefs.SetString("Wire", GameController.Wire.ToString());
+        PlayerPrefs.SetString("WirePrice", GameController.WirePrice.ToString());
+        PlayerPrefs.SetFloat("WireBonus", GameController.WireBonus);
+        PlayerPrefs.SetInt("AutoWire", GameController.AutoWire);
 
-        PlayerPrefs.SetInt("WirePurchasedTimes", GameContrller.WirePurchasedTimes);
+        PlayerPrefs.SetInt("WirePurchasedTimes", GameController.WirePurchasedTimes);
 
-        PlayerPrefs.SetInt("MarketingLevel", GameContrller.MarketingLevel);
-        PlayerPrefs.SetFloat("MarketingBonus", GameContrller.MarketingBonus);
+        PlayerPrefs.SetInt("MarketingLevel", GameController.MarketingLevel);
+        PlayerPrefs.SetFloat("MarketingBonus", GameController.MarketingBonus);
 
         // The keys spell "CLippers" with a capital L; loading must use exactly the same keys or
         // the saved values are not found.
-        PlayerPrefs.SetInt("BoughtAutoCLippers", GameContrller.BoughtAutoClipper);
-        PlayerPrefs.SetFloat("AutoClipBonus", GameContrller.AutoClipBonus);
-        PlayerPrefs.SetInt("MegaAutoClipperEnabled", GameContrller.MegaAutoCLipperEnabled);
+        PlayerPrefs.SetInt("BoughtAutoCLippers", GameController.BoughtAutoClipper);
+        PlayerPrefs.SetFloat("AutoClipBonus", GameController.AutoClipBonus);
+        PlayerPrefs.SetInt("MegaAutoClipperEnabled", GameController.MegaAutoClipperEnabled);
 
-        PlayerPrefs.SetInt("BoughtMegaAutoCLippers", GameContrller.BoughtMegaAutoClipper);
-        PlayerPrefs.SetFloat("MegaAutoClipBonus", GameContrller.MegaAutoClipBonus);
+        PlayerPrefs.SetInt("BoughtMegaAutoCLippers", GameController.BoughtMegaAutoClipper);
+        PlayerPrefs.SetFloat("MegaAutoClipBonus", GameController.MegaAutoClipBonus);
 
-        PlayerPrefs.SetInt("Trust", GameContrller.Trust);
-        PlayerPrefs.SetInt("LastTrustTreshold", GameContrller.LastTrustTreshold);
-        PlayerPrefs.SetInt("TrustTreshold", GameContrller.TrustTreshold);
+        PlayerPrefs.SetInt("Trust", GameController.Trust);
+        PlayerPrefs.SetInt("LastTrustTreshold", GameController.LastTrustThreshold);
+        PlayerPrefs.SetInt("TrustTreshold", GameController.TrustThreshold);
 
-        PlayerPrefs.SetInt("Processors", GameContrller.Processors);
-        PlayerPrefs.SetInt("Memory", GameContrller.Memory);
-        PlayerPrefs.SetInt("Operations", GameContrller.Operations);
-        PlayerPrefs.SetInt("Creativity", GameContrller.Creativity);
-        PlayerPrefs.SetInt("CreativityEnabled", GameContrller.CreativityEnabled);
+        PlayerPrefs.SetInt("Processors", GameController.Processors);
+        PlayerPrefs.SetInt("Memory", GameController.Memory);
+        PlayerPrefs.SetInt("Operations", GameController.Operations);
+        PlayerPrefs.SetInt("Creativity", GameController.Creativity);
+        PlayerPrefs.SetInt("CreativityEnabled", GameController.CreativityEnabled);
 
-        PlayerPrefs.SetInt("Quantum", GameContrller.Quantum);
-        PlayerPrefs.SetInt("QuantumChips", GameContrller.QuantumChips);
+        PlayerPrefs.SetInt("Quantum", GameController.Quantum);
+        PlayerPrefs.SetInt("QuantumChips", GameController.QuantumChips);
     }
 
     public void Reset()

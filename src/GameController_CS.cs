@@ -41,7 +41,7 @@ public class GameController_CS : MonoBehaviour
     public long PaperClips { get; private set; }
     public long UnsoldPaperClips { get; private set; }
     public double Funds { get; private set; }
-    public int AverangeEnabled { get; private set; }
+    public int AverageEnabled { get; private set; }
     public float PaperClipPrice { get; private set; }
     public float PublicDemand { get; private set; }
     public long Wire { get; private set; }
@@ -53,12 +53,12 @@ public class GameController_CS : MonoBehaviour
     public float MarketingBonus { get; private set; }
     public int BoughtAutoClipper { get; private set; }
     public float AutoClipBonus { get; private set; }
-    public int MegaAutoCLipperEnabled { get; private set; }
+    public int MegaAutoClipperEnabled { get; private set; }
     public int BoughtMegaAutoClipper { get; private set; }
     public float MegaAutoClipBonus { get; private set; }
     public int Trust { get; private set; }
-    public int LastTrustTreshold { get; private set; }
-    public int TrustTreshold { get; private set; }
+    public int LastTrustThreshold { get; private set; }
+    public int TrustThreshold { get; private set; }
     public int Processors { get; private set; }
     public int Memory { get; private set; }
     public int Operations { get; private set; }
@@ -79,14 +79,14 @@ public class GameController_CS : MonoBehaviour
         }
     }
     // Prices and funds are kept in whole cents, so funds that show a price can pay it
-    public double AutoCLipperPrice
+    public double AutoClipperPrice
     {
         get
         {
             return Math.Round(G_CS.AUTOCLIPPER_START_PRICE * Math.Pow(G_CS.AUTOCLIPPER_PRICE_INCREMENT, BoughtAutoClipper), 2);
         }
     }
-    public double MegaAutoCLipperPrice
+    public double MegaAutoClipperPrice
     {
         get
         {
@@ -105,7 +105,7 @@ public class GameController_CS : MonoBehaviour
         PaperClips = long.Parse(PlayerPrefs.GetString("PaperClips", "0"));
         UnsoldPaperClips = long.Parse(PlayerPrefs.GetString("UnsoldPaperClips", "0"));
         Funds = double.Parse(PlayerPrefs.GetString("Funds", "0"));
-        AverangeEnabled = PlayerPrefs.GetInt("AVGEnabled", 0);
+        AverageEnabled = PlayerPrefs.GetInt("AVGEnabled", 0);
         PaperClipPrice = PlayerPrefs.GetFloat("PaperClipPrice", 0.25f);
 
         Wire = long.Parse(PlayerPrefs.GetString("Wire", "1000"));
@@ -119,13 +119,13 @@ public class GameController_CS : MonoBehaviour
 
         BoughtAutoClipper = PlayerPrefs.GetInt("BoughtAutoCLippers", 0);
         AutoClipBonus = PlayerPrefs.GetFloat("AutoClipBonus", 0);
-        MegaAutoCLipperEnabled = PlayerPrefs.GetInt("MegaAutoClipperEnabled", 0);
+        MegaAutoClipperEnabled = PlayerPrefs.GetInt("MegaAutoClipperEnabled", 0);
         BoughtMegaAutoClipper = PlayerPrefs.GetInt("BoughtMegaAutoCLippers", 0);
         MegaAutoClipBonus = PlayerPrefs.GetFloat("MegaAutoClipBonus", 0);
 
         Trust = PlayerPrefs.GetInt("Trust", 2);
-        LastTrustTreshold = PlayerPrefs.GetInt("LastTrustTreshold", 2000);
-        TrustTreshold = PlayerPrefs.GetInt("TrustTreshold", 3000);
+        LastTrustThreshold = PlayerPrefs.GetInt("LastTrustTreshold", 2000);
+        TrustThreshold = PlayerPrefs.GetInt("TrustTreshold", 3000);
 
         Processors = PlayerPrefs.GetInt("Processors", 1);
         Memory = PlayerPrefs.GetInt("Memory", 1);
@@ -205,12 +205,12 @@ public class GameController_CS : MonoBehaviour
         _clipsThisSecond += made;
 
         // Each threshold reached gives one trust; the next one is the sum of the last two
-        while (PaperClips >= TrustTreshold)
+        while (PaperClips >= TrustThreshold)
         {
-            int oldTreshold = TrustTreshold;
+            int oldThreshold = TrustThreshold;
             Trust++;
-            TrustTreshold = oldTreshold + LastTrustTreshold;
-            LastTrustTreshold = oldTreshold;
+            TrustThreshold = oldThreshold + LastTrustThreshold;
+            LastTrustThreshold = oldThreshold;
             _tab2.UpdateOnSetTrust();
         }
 
@@ -277,9 +277,9 @@ public class GameController_CS : MonoBehaviour
 
     public void BuyAutoClipper()
     {
-        if (Funds >= AutoCLipperPrice)
+        if (Funds >= AutoClipperPrice)
         {
-            SetFunds(Funds - AutoCLipperPrice);
+            SetFunds(Funds - AutoClipperPrice);
             BoughtAutoClipper++;
             _tab1.UpdateOnBuyAutoClipper();
             if (OnBuyAutoClipper != null)
@@ -289,9 +289,9 @@ public class GameController_CS : MonoBehaviour
 
     public void BuyMegaAutoClipper()
     {
-        if (Funds >= MegaAutoCLipperPrice)
+        if (Funds >= MegaAutoClipperPrice)
         {
-            SetFunds(Funds - MegaAutoCLipperPrice);
+            SetFunds(Funds - MegaAutoClipperPrice);
             BoughtMegaAutoClipper++;
             _tab1.UpdateOnBuyMegaAutoClipper();
             if (OnBuyAutoClipper != null)
@@ -354,8 +354,8 @@ public class GameController_CS : MonoBehaviour
                 MegaAutoClipBonus += project.EffectAmount;
                 break;
             case EffectEventType.RevTracker:
-                AverangeEnabled = 1;
-                _tab1.EnableAverange();
+                AverageEnabled = 1;
+                _tab1.EnableAverage();
                 break;
             case EffectEventType.Creativity:
                 CreativityEnabled = 1;
@@ -366,7 +366,7 @@ public class GameController_CS : MonoBehaviour
                 AutoWire = 1;
                 break;
             case EffectEventType.MegaClipUnlock:
-                MegaAutoCLipperEnabled = 1;
+                MegaAutoClipperEnabled = 1;
                 _tab1.EnableMegaAutoClip();
                 break;
             case EffectEventType.QuantumComputing:

@@ -113,7 +113,7 @@ public class ProjectsManager_CS : MonoBehaviour
     void Start()
     {
         GameController_CS.Instance.OnMakePaperClip += CheckClipsProjects;
-        GameController_CS.Instance.OnBuyAutoClipper += CheckAutoCLipperProjects;
+        GameController_CS.Instance.OnBuyAutoClipper += CheckAutoClipperProjects;
         GameController_CS.Instance.OnCreativityUpdate += CheckCreativityProjects;
         GameController_CS.Instance.OnProcessorOrMemoryUpdate += CheckProcessorsProjects;
         GameController_CS.Instance.OnSetWirePrice += CheckWirePriceProjects;
@@ -197,8 +197,8 @@ public class ProjectsManager_CS : MonoBehaviour
             if (project.state == ProjectState.NeedShow && GameController_CS.Instance.PaperClips >= 2000)
             {
                 _projectBoxesManager.AddProject(project, this);
-                SetProjetctShow(project);
-                // SetProjetctShow already sets the state to Show; this line repeats it.
+                SetProjectShow(project);
+                // SetProjectShow already sets the state to Show; this line repeats it.
                 project.state = ProjectState.Show;
             }
         }
@@ -209,7 +209,7 @@ public class ProjectsManager_CS : MonoBehaviour
             if (project.state == ProjectState.NeedShow && GameController_CS.Instance.PaperClips >= project.UnlockAtAmount)
             {
                 _projectBoxesManager.AddProject(project, this);
-                SetProjetctShow(project);
+                SetProjectShow(project);
                 project.state = ProjectState.Show;
             }
         }
@@ -218,7 +218,7 @@ public class ProjectsManager_CS : MonoBehaviour
         GameController_CS.Instance.Save();
     }
 
-    private void CheckAutoCLipperProjects()
+    private void CheckAutoClipperProjects()
     {
         foreach (ProjectObjects project in _autoClipperProjects)
         {
@@ -226,7 +226,7 @@ public class ProjectsManager_CS : MonoBehaviour
             if (project.state == ProjectState.NeedShow && GameController_CS.Instance.BoughtAutoClipper >= project.UnlockAtAmount)
             {
                 _projectBoxesManager.AddProject(project,this);
-                SetProjetctShow(project);
+                SetProjectShow(project);
                 project.state = ProjectState.Show;
             }
         }
@@ -246,7 +246,7 @@ public class ProjectsManager_CS : MonoBehaviour
             if (project.state == ProjectState.NeedShow && _projectDictionary[project.UnlockEventName].state == ProjectState.Complete)
             {
                 _projectBoxesManager.AddProject(project, this);
-                SetProjetctShow(project);
+                SetProjectShow(project);
                 project.state = ProjectState.Show;
             }
         }
@@ -262,7 +262,7 @@ public class ProjectsManager_CS : MonoBehaviour
             if (project.state == ProjectState.NeedShow && GameController_CS.Instance.Creativity >= project.UnlockAtAmount)
             {
                 _projectBoxesManager.AddProject(project,this);
-                SetProjetctShow(project);
+                SetProjectShow(project);
                 project.state = ProjectState.Show;
             }
         }
@@ -278,7 +278,7 @@ public class ProjectsManager_CS : MonoBehaviour
             if (project.state == ProjectState.NeedShow && GameController_CS.Instance.Processors >= project.UnlockAtAmount)
             {
                 _projectBoxesManager.AddProject(project,this);
-                SetProjetctShow(project);
+                SetProjectShow(project);
                 project.state = ProjectState.Show;
             }
         }
@@ -294,7 +294,7 @@ public class ProjectsManager_CS : MonoBehaviour
             if (project.state == ProjectState.NeedShow && GameController_CS.Instance.WirePrice >= project.UnlockAtAmount)
             {
                 _projectBoxesManager.AddProject(project,this);
-                SetProjetctShow(project);
+                SetProjectShow(project);
                 project.state = ProjectState.Show;
             }
         }
@@ -302,7 +302,7 @@ public class ProjectsManager_CS : MonoBehaviour
         GameController_CS.Instance.Save();
     }
 
-    public void SetProjetctShow(ProjectObjects project)
+    public void SetProjectShow(ProjectObjects project)
     {
         Debug.Log ("Show");
         // The alert and save happen only on the first change to Show, so repeated checks do not
@@ -385,7 +385,7 @@ public class ProjectsManager_CS : MonoBehaviour
     void OnDestroy()
     {
         GameController_CS.Instance.OnMakePaperClip -= CheckClipsProjects;
-        GameController_CS.Instance.OnBuyAutoClipper -= CheckAutoCLipperProjects;
+        GameController_CS.Instance.OnBuyAutoClipper -= CheckAutoClipperProjects;
         GameController_CS.Instance.OnCreativityUpdate -= CheckCreativityProjects;
         GameController_CS.Instance.OnProcessorOrMemoryUpdate -= CheckProcessorsProjects;
         GameController_CS.Instance.OnSetWirePrice -= CheckWirePriceProjects;

@@ -60,9 +60,9 @@ public class Tab1_CS : TabController_CS
 		_marketingLevel.UpdateField((GameController.MarketingLevel+1).ToString());
         _marketingPrice.UpdateField("$"+GameController.MarketingPrice.ToString("0.00"));
 		_clipsPerSeconds.UpdateField(GameController.ClipPerSeconds.ToString());
-		_autoClipperPrice.UpdateField("$"+GameController.AutoCLipperPrice.ToString("0.00"));
+		_autoClipperPrice.UpdateField("$"+GameController.AutoClipperPrice.ToString("0.00"));
 		_autoClipperBought.UpdateField(GameController.BoughtAutoClipper.ToString());
-        _megaAutoClipperPrice.UpdateField("$"+GameController.MegaAutoCLipperPrice.ToString("0.00"));
+        _megaAutoClipperPrice.UpdateField("$"+GameController.MegaAutoClipperPrice.ToString("0.00"));
 		_megaAutoClipperBought.UpdateField(GameController.BoughtMegaAutoClipper.ToString());
 
         // Subscribe to events
@@ -71,11 +71,11 @@ public class Tab1_CS : TabController_CS
 
         // Saved flags are ints, where 1 means the feature was already unlocked in an earlier
         // session.
-        if (GameController.AverangeEnabled == 1)
+        if (GameController.AverageEnabled == 1)
         {
-            EnableAverange();
+            EnableAverage();
         }
-        if (GameController.MegaAutoCLipperEnabled == 1)
+        if (GameController.MegaAutoClipperEnabled == 1)
         {
             EnableMegaAutoClip();
         }
@@ -135,7 +135,7 @@ public class Tab1_CS : TabController_CS
     /// </summary>
     public void UpdateOnBuyAutoClipper()
     {
-        _autoClipperPrice.UpdateField("$" + GameController.AutoCLipperPrice.ToString("0.00"));
+        _autoClipperPrice.UpdateField("$" + GameController.AutoClipperPrice.ToString("0.00"));
         _autoClipperBought.UpdateField(GameController.BoughtAutoClipper.ToString());
     }
     /// <summary>
@@ -143,7 +143,7 @@ public class Tab1_CS : TabController_CS
     /// </summary>
     public void UpdateOnBuyMegaAutoClipper()
     {
-        _megaAutoClipperPrice.UpdateField("$" + GameController.MegaAutoCLipperPrice.ToString("0.00"));
+        _megaAutoClipperPrice.UpdateField("$" + GameController.MegaAutoClipperPrice.ToString("0.00"));
         _megaAutoClipperBought.UpdateField(GameController.BoughtMegaAutoClipper.ToString());
     }
     /// <summary>
@@ -168,9 +168,9 @@ public class Tab1_CS : TabController_CS
         _marketingPrice.UpdateField("$" + GameController.MarketingPrice.ToString("0.00"));
     }
     /// <summary>
-    /// Update fields from triggering averange effect
+    /// Update fields from triggering average effect
     /// </summary>
-    public void EnableAverange()
+    public void EnableAverage()
     {
         // Shows the per-second revenue and sales fields that InitTab hid; their values are kept
         // current by InitTab and UpdateOnSoldPaperClip.

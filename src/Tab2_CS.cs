@@ -52,7 +52,7 @@ public class Tab2_CS : TabController_CS
         // at unlock.
         _creativity.gameObject.SetActive(false);
         _trust.UpdateField(GameController.Trust.ToString());
-        _trustNextUpdate.UpdateField(GameController.TrustTreshold.ToString());
+        _trustNextUpdate.UpdateField(GameController.TrustThreshold.ToString());
         _processors.UpdateField(GameController.Processors.ToString());
         _memory.UpdateField(GameController.Memory.ToString());
         // The operations cap is memory times 1000, so 3 memory shows as "x/3000".
@@ -103,7 +103,7 @@ public class Tab2_CS : TabController_CS
     public void UpdateOnSetTrust()
     {
         _trust.UpdateField(GameController.Trust.ToString());
-        _trustNextUpdate.UpdateField(GameController.TrustTreshold.ToString());
+        _trustNextUpdate.UpdateField(GameController.TrustThreshold.ToString());
     }
     /// <summary>
     /// Update fields from Processors update

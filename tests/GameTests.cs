@@ -61,7 +61,7 @@ public class GameTests
         Assert.Contains("[Business] (Tab_Selected)", screen);
         Assert.Contains("[Make Paperclip]", screen);
         Assert.Equal(new object[] { 0.25f, 1000L, 20f, 2, 1, 1, 3000 },
-            new object[] { Game.PaperClipPrice, Game.Wire, Game.WirePrice, Game.Trust, Game.Processors, Game.Memory, Game.TrustTreshold });
+            new object[] { Game.PaperClipPrice, Game.Wire, Game.WirePrice, Game.Trust, Game.Processors, Game.Memory, Game.TrustThreshold });
     }
 
     [Fact]
@@ -160,12 +160,12 @@ public class GameTests
 
         // Unaffordable: nothing is paid, nothing applied, the box stays.
         Run("Settings", "Add Money", "Projects", "Sales Ledger");
-        Assert.Equal(0, Game.AverangeEnabled);
+        Assert.Equal(0, Game.AverageEnabled);
         Assert.Contains("[Sales Ledger]", Screen());
 
         Run("Settings", "Add Ops", "Projects", "Sales Ledger");
         Assert.Equal(500, Game.Operations);
-        Assert.Equal(1, Game.AverangeEnabled);
+        Assert.Equal(1, Game.AverageEnabled);
         Assert.DoesNotContain("[Sales Ledger]", Screen());
         Assert.Contains(Screen(), line => line.StartsWith("Sales Ledger") && line.Contains("complete"));
         Run("Business", "wait 1");
@@ -176,7 +176,7 @@ public class GameTests
         Run("Projects");
         Assert.DoesNotContain("[Sales Ledger]", Screen());
         Assert.Contains("[Sharper Cutters]", Screen());
-        Assert.Equal(1, Game.AverangeEnabled);
+        Assert.Equal(1, Game.AverageEnabled);
     }
 
     [Fact]
@@ -203,10 +203,10 @@ public class GameTests
         NewGame();
         AddClips(3);
         Run("Computing", "Memory", "Processor");
-        Assert.Equal(new[] { 3, 5000, 3000, 1, 2 }, new[] { Game.Trust, Game.TrustTreshold, Game.LastTrustTreshold, Game.Processors, Game.Memory });
+        Assert.Equal(new[] { 3, 5000, 3000, 1, 2 }, new[] { Game.Trust, Game.TrustThreshold, Game.LastTrustThreshold, Game.Processors, Game.Memory });
         Assert.Contains(Screen(), line => line.StartsWith(Game.FieldsJsonManager.GetString("TrustNextUpdate")) && line.EndsWith("5000"));
         AddClips(5);
-        Assert.Equal(new[] { 5, 13000 }, new[] { Game.Trust, Game.TrustTreshold });
+        Assert.Equal(new[] { 5, 13000 }, new[] { Game.Trust, Game.TrustThreshold });
     }
 
     [Fact]
@@ -301,7 +301,7 @@ public class GameTests
         }
         Assert.Contains(true, seen);
         Assert.Contains(false, seen);
-        while (Game.Funds >= Game.AutoCLipperPrice) Run("AutoClippers");
+        while (Game.Funds >= Game.AutoClipperPrice) Run("AutoClippers");
         Run("wait 1");
         Assert.DoesNotContain(alert, Screen());
     }
