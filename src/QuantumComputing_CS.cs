@@ -43,15 +43,15 @@ public class QuantumComputing_CS : MonoBehaviour
         // How many chips are enabled, from loaded data
         EnableChips();
 
-        int nBalls = 0;
+        int nChips = 0;
         // Chips are numbered from the last: the last gets frequency 0.1 and the first 0.1 times
         // the chip count.
         for (int i = _squares.Length - 1; i >= 0; i--)
         {
-            nBalls++;
+            nChips++;
             // 1f - (1f - n/10) reduces to n/10; the phase is 2π/(n/4+1), so the first numbered
             // chip gets 2π/1.25.
-            _squares[i].Set(1f - (1f - (nBalls / 10f)), 2f * Mathf.PI * (1f/(nBalls/4f + 1f)));
+            _squares[i].Set(1f - (1f - (nChips / 10f)), 2f * Mathf.PI * (1f/(nChips/4f + 1f)));
         }
     }
     /// <summary>

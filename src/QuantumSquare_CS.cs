@@ -7,7 +7,7 @@ using UnityEngine.UI;
 public class QuantumSquare_CS : MonoBehaviour
 {
     #region Values
-    private UnityEngine.UI.Image _image;
+    private Image _image;
     private float _frequency = 2f;
     private float _phase;
     private float _omega;
@@ -46,7 +46,7 @@ public class QuantumSquare_CS : MonoBehaviour
     /// </summary>
     void Awake()
     {
-        _image = GetComponent<UnityEngine.UI.Image>();
+        _image = GetComponent<Image>();
         _image.color = new Color(1, 1, 1);
         // The chip stays off, and Update does not run, until Enable is called.
         this.enabled = false;
