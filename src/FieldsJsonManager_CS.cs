@@ -42,7 +42,7 @@ public class FieldsJsonManager_CS : MonoBehaviour
 
     public string GetString(string key)
     {
-        FieldObject fObject = new FieldObject();
+        FieldObject fObject;
         if (_fieldsDictionary.TryGetValue(key, out fObject))
         {
             return fObject.text;
